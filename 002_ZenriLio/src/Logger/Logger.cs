@@ -71,4 +71,11 @@ namespace Logger
       }
     }
   }
+
+  public enum LogLevel
+  {
+    Error,
+    Warning,
+    Info
+  }
 }
