@@ -1,5 +1,14 @@
 namespace ZenriLio
 {
+  public static class Constants
+  {
+    /// <summary>
+    /// The GaldaviaClient dlls that Program.LoadDlls loads from the install folder, so that DllImport by bare name
+    /// binds to them.
+    /// </summary>
+    public static readonly string[] Dlls = { "utilsdll.dll" };
+  }
+
   /// <summary>
   /// Type tags are compared as exact strings, so a change here needs the same change on the other
   /// side of the web message channel.
