@@ -18,7 +18,7 @@ if [ -z "${DISPLAY:-}" ]; then
   Xvfb :97 -screen 0 1280x1024x24 &
   xvfb=$!
   export DISPLAY=:97
-  sleep 1
+  for i in $(seq 50); do [ -e /tmp/.X11-unix/X97 ] && break; sleep 0.1; done
   openbox &
   trap "kill $! $xvfb" EXIT
 fi
