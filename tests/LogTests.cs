@@ -14,26 +14,27 @@ namespace Security.Tests
         const string Stamp = @"\d{4}-\d\d-\d\d \d\d:\d\d:\d\d\.\d{3}";
 
         /// <summary>
-        /// Points LocalApplicationData (XDG_DATA_HOME under Mono) at a new folder and returns the trace folder in it.
+        /// Points LocalApplicationData (XDG_DATA_HOME under Mono) at a new folder and returns the log's path in it.
         /// </summary>
         static string NewLocalAppData()
         {
             string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(root);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", root);
-            return Path.Combine(root, "FortiClient", "logs", "trace");
+            return new FileLogger().filePath.Replace('\\', '/');
         }
 
         [Fact]
         public void AzureTokenLogAppendsStampedLines()
         {
-            string trace = NewLocalAppData();
-            Directory.CreateDirectory(trace);
+            string log = NewLocalAppData();
+            Directory.CreateDirectory(Path.GetDirectoryName(log));
 
             LogHelper.Log(LogTarget.File, "first");
             LogHelper.Log(LogTarget.File, "second");
 
-            string[] lines = File.ReadAllLines(Path.Combine(trace, "AzureToken_log.txt"));
+            string[] lines = File.ReadAllLines(log);
+            Assert.EndsWith("/logs/trace/AzureToken_log.txt", log);
             int pid = Process.GetCurrentProcess().Id;
             Assert.Equal(2, lines.Length);
             Assert.Matches("^" + Stamp + @"\[" + pid + @"\] first$", lines[0]);
