@@ -25,10 +25,9 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void AzureTokenLogAppendsStampedLines()
+        public void AzureTokenLogCreatesItsFolderAndAppendsStampedLines()
         {
             string log = NewLocalAppData();
-            Directory.CreateDirectory(Path.GetDirectoryName(log));
 
             LogHelper.Log(LogTarget.File, "first");
             LogHelper.Log(LogTarget.File, "second");
@@ -39,13 +38,6 @@ namespace Security.Tests
             Assert.Equal(2, lines.Length);
             Assert.Matches("^" + Stamp + @"\[" + pid + @"\] first$", lines[0]);
             Assert.Matches("^" + Stamp + @"\[" + pid + @"\] second$", lines[1]);
-        }
-
-        [Fact]
-        public void AzureTokenLogThrowsWithoutTheTraceFolder()
-        {
-            NewLocalAppData();
-            Assert.Throws<DirectoryNotFoundException>(() => LogHelper.Log(LogTarget.File, "lost"));
         }
 
         [Fact]

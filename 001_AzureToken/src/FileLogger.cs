@@ -40,8 +40,8 @@ namespace AzureToken
         /// <param name="message">The message to add to the log text file</param>
         public override void Log(string message)
         {
-            // The file is created when missing, but its folder is not; if the trace folder does
-            // not exist, the StreamWriter throws DirectoryNotFoundException to the caller.
+            // The trace folder is created when missing, as on a fresh user profile.
+            Directory.CreateDirectory(Path.GetDirectoryName(filePath));
             if (!File.Exists(filePath))
             {
                 // This constructor overwrites, so it only runs when the file is absent. Another

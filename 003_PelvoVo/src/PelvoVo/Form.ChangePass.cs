@@ -90,7 +90,9 @@ namespace PelvoVo
 
             this.DoubleBuffered = true;
 
-            float dpiX = this.CreateGraphics().DpiX / 96.0F;
+            float dpiX;
+            using (System.Drawing.Graphics graphics = this.CreateGraphics())
+                dpiX = graphics.DpiX / 96.0F;
 
             SegoeMDL2Assets = FontExists("Segoe MDL2 Assets");
             if (SegoeMDL2Assets)
@@ -103,7 +105,7 @@ namespace PelvoVo
             pictureBoxLogo.Image = Program.ResizeImage(pictureBoxLogo.Image, pictureBoxLogo.Height, pictureBoxLogo.Height);
             // One field margin right of the logo and a quarter of its height down. With designer
             // values that is 120 + 19 = 139 and 28 + 96 / 4 = 52.
-            labelInfo.Location = new System.Drawing.Point(pictureBoxLogo.Right + labelPassword1.Left, pictureBoxLanTop + pictureBoxLogo.Height / 4);
+            labelInfo.Location = new System.Drawing.Point(pictureBoxLogo.Right + labelUsername.Left, pictureBoxLanTop + pictureBoxLogo.Height / 4);
             // Width runs to the right edge less the logo's left margin, e.g. 720 - 139 - 24 = 557.
             // Height allows three lines.
             labelInfo.Size = new System.Drawing.Size(ClientSize.Width - labelInfo.Left - pictureBoxLanLeft, labelInfo.Height * 3);
@@ -148,8 +150,8 @@ namespace PelvoVo
 
         private static bool FontExists(string fontName)
         {
-            System.Drawing.Text.InstalledFontCollection fonts = new System.Drawing.Text.InstalledFontCollection();
-            return fonts.Families.Any(f => f.Name == fontName);
+            using (System.Drawing.Text.InstalledFontCollection fonts = new System.Drawing.Text.InstalledFontCollection())
+                return fonts.Families.Any(f => f.Name == fontName);
         }
 
         private void UpdateWindowText()

@@ -23,8 +23,8 @@ namespace PelvoVo
 
         private static bool FontExists(string fontName)
         {
-            System.Drawing.Text.InstalledFontCollection fonts = new System.Drawing.Text.InstalledFontCollection();
-            return fonts.Families.Any(f => f.Name == fontName);
+            using (System.Drawing.Text.InstalledFontCollection fonts = new System.Drawing.Text.InstalledFontCollection())
+                return fonts.Families.Any(f => f.Name == fontName);
         }
 
         private void AdjustControlFont()
@@ -63,7 +63,9 @@ namespace PelvoVo
 
             this.DoubleBuffered = true;
 
-            float dpiX = this.CreateGraphics().DpiX / 96.0F;
+            float dpiX;
+            using (System.Drawing.Graphics graphics = this.CreateGraphics())
+                dpiX = graphics.DpiX / 96.0F;
 
             SegoeMDL2Assets = FontExists("Segoe MDL2 Assets");
 

@@ -68,9 +68,9 @@ namespace Toolbox
         public TextIconLabel() : base()
         {
             TabStop = false;
-            InstalledFontCollection ifc = new InstalledFontCollection();
             // Checked once per instance. Later font changes still request this family by name.
-            SegoeMDL2Assets = ifc.Families.Any((f) => f.Name == "Segoe MDL2 Assets");
+            using (InstalledFontCollection ifc = new InstalledFontCollection())
+                SegoeMDL2Assets = ifc.Families.Any((f) => f.Name == "Segoe MDL2 Assets");
 
             icon.Font = new Font("Segoe MDL2 Assets", icon.Font.Size);
             info.Font = this.Font;
@@ -278,7 +278,7 @@ namespace Toolbox
             button.Size = new Size(buttonWidth, buttonHeight);
             button.Location = new Point(Width - buttonWidth - margin, (Height - buttonHeight) / 2);
             margin = 5;
-            editbox.Width = button.Left - editbox.Left;
+            editbox.Width = button.Left - margin;
             editbox.Location = new Point(margin, (Height - editbox.Height) / 2 + 1);
         }
 
