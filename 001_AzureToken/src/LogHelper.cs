@@ -23,14 +23,14 @@ namespace AzureToken
         {
             // The timestamp is local time with milliseconds, followed by the process id, e.g.
             // "2024-01-05 09:03:07.042[1234] message".
-            var messageBuilder = string.Format("{0:yyyy-MM-dd HH:mm:ss.fff}[{1}] {2}",DateTime.Now,Process.GetCurrentProcess().Id, message);
+            var logLine = string.Format("{0:yyyy-MM-dd HH:mm:ss.fff}[{1}] {2}",DateTime.Now,Process.GetCurrentProcess().Id, message);
             switch (target)
             {
                 case LogTarget.File:
                     // A new FileLogger is built on every call, so each message recomputes the path
                     // and writes a debug string.
                     logger = new FileLogger();
-                    logger.Log(messageBuilder);
+                    logger.Log(logLine);
                     break;
                 // Any other target value logs nothing.
                 default:

@@ -118,7 +118,7 @@ namespace PelvoVo
             // 
             this.textBoxPassword2.BackColor = System.Drawing.Color.White;
             this.textBoxPassword2.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
-            this.textBoxPassword2.BoarderColor = System.Drawing.Color.Gray;
+            this.textBoxPassword2.BorderColor = System.Drawing.Color.Gray;
             this.textBoxPassword2.ButtonFont = new System.Drawing.Font("Microsoft Sans Serif", 7.875F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
             this.textBoxPassword2.ButtonImage = null;
             this.textBoxPassword2.ButtonText = "";
@@ -135,7 +135,7 @@ namespace PelvoVo
             // 
             this.textBoxPassword1.BackColor = System.Drawing.Color.White;
             this.textBoxPassword1.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
-            this.textBoxPassword1.BoarderColor = System.Drawing.Color.Gray;
+            this.textBoxPassword1.BorderColor = System.Drawing.Color.Gray;
             this.textBoxPassword1.ButtonFont = new System.Drawing.Font("Microsoft Sans Serif", 7.875F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
             this.textBoxPassword1.ButtonImage = null;
             this.textBoxPassword1.ButtonText = "";

@@ -19,32 +19,32 @@ namespace PelvoVo
 
             Icon = Properties.Resources.logo;
 
-            PictureBox userIcon = new PictureBox();
-            this.Controls.Add(userIcon);
-            userIcon.SizeMode = PictureBoxSizeMode.AutoSize;
-            userIcon.Image = Properties.Resources.password;
+            PictureBox passwordIcon1 = new PictureBox();
+            this.Controls.Add(passwordIcon1);
+            passwordIcon1.SizeMode = PictureBoxSizeMode.AutoSize;
+            passwordIcon1.Image = Properties.Resources.password;
             // The icon takes the label's designer position. The label then moves right by the icon
             // width plus 1 and is centred on the icon vertically, e.g. icon 32 high and label 25
             // gives a top offset of (32 - 25) / 2 = 3.
-            userIcon.Location = new System.Drawing.Point(labelPassword1.Left, labelPassword1.Top);
-            labelPassword1.Location = new System.Drawing.Point(userIcon.Right + 1, userIcon.Top + (userIcon.Height - labelPassword1.Height) / 2);
+            passwordIcon1.Location = new System.Drawing.Point(labelPassword1.Left, labelPassword1.Top);
+            labelPassword1.Location = new System.Drawing.Point(passwordIcon1.Right + 1, passwordIcon1.Top + (passwordIcon1.Height - labelPassword1.Height) / 2);
 
-            PictureBox userIcon2 = new PictureBox();
-            this.Controls.Add(userIcon2);
-            userIcon2.SizeMode = PictureBoxSizeMode.AutoSize;
-            userIcon2.Image = Properties.Resources.password;
-            userIcon2.Location = new System.Drawing.Point(labelPassword2.Left, labelPassword2.Top);
-            labelPassword2.Location = new System.Drawing.Point(userIcon2.Right + 1, userIcon2.Top + (userIcon2.Height - labelPassword2.Height) / 2);
+            PictureBox passwordIcon2 = new PictureBox();
+            this.Controls.Add(passwordIcon2);
+            passwordIcon2.SizeMode = PictureBoxSizeMode.AutoSize;
+            passwordIcon2.Image = Properties.Resources.password;
+            passwordIcon2.Location = new System.Drawing.Point(labelPassword2.Left, labelPassword2.Top);
+            labelPassword2.Location = new System.Drawing.Point(passwordIcon2.Right + 1, passwordIcon2.Top + (passwordIcon2.Height - labelPassword2.Height) / 2);
 
-            System.Windows.Forms.Panel aline = new System.Windows.Forms.Panel();
+            System.Windows.Forms.Panel separator = new System.Windows.Forms.Panel();
             // The separator sits as far above the Ok button as the button's bottom is above the
             // client bottom. With designer sizes 692 - 668 = 24, so the top is 613 - 24 = 589.
-            aline.Top = buttonOk.Top - (this.ClientSize.Height - buttonOk.Bottom);
-            aline.Height = 1;
-            aline.Width = this.Width;
-            aline.BackColor = System.Drawing.Color.LightGray;
-            aline.Dock = DockStyle.None;
-            this.Controls.Add(aline);
+            separator.Top = buttonOk.Top - (this.ClientSize.Height - buttonOk.Bottom);
+            separator.Height = 1;
+            separator.Width = this.Width;
+            separator.BackColor = System.Drawing.Color.LightGray;
+            separator.Dock = DockStyle.None;
+            this.Controls.Add(separator);
 
             AcceptButton = buttonOk;
 
@@ -100,15 +100,13 @@ namespace PelvoVo
                 textBoxPassword1.ButtonFont = new System.Drawing.Font("Segoe MDL2 Assets", 9.5f);
             }
 
-            int pictureBoxLanLeft = pictureBoxLogo.Left;
-            int pictureBoxLanTop = pictureBoxLogo.Top;
             pictureBoxLogo.Image = Program.ResizeImage(pictureBoxLogo.Image, pictureBoxLogo.Height, pictureBoxLogo.Height);
             // One field margin right of the logo and a quarter of its height down. With designer
             // values that is 120 + 19 = 139 and 28 + 96 / 4 = 52.
-            labelInfo.Location = new System.Drawing.Point(pictureBoxLogo.Right + labelUsername.Left, pictureBoxLanTop + pictureBoxLogo.Height / 4);
+            labelInfo.Location = new System.Drawing.Point(pictureBoxLogo.Right + labelUsername.Left, pictureBoxLogo.Top + pictureBoxLogo.Height / 4);
             // Width runs to the right edge less the logo's left margin, e.g. 720 - 139 - 24 = 557.
             // Height allows three lines.
-            labelInfo.Size = new System.Drawing.Size(ClientSize.Width - labelInfo.Left - pictureBoxLanLeft, labelInfo.Height * 3);
+            labelInfo.Size = new System.Drawing.Size(ClientSize.Width - labelInfo.Left - pictureBoxLogo.Left, labelInfo.Height * 3);
             // AutoSize off keeps this box fixed so long text wraps instead of widening the label.
             labelInfo.AutoSize = false;
 

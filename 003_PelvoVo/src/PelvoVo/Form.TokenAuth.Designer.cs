@@ -75,7 +75,7 @@ namespace PelvoVo
             // 
             this.textBoxToken.BackColor = System.Drawing.Color.White;
             this.textBoxToken.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
-            this.textBoxToken.BoarderColor = System.Drawing.Color.Gray;
+            this.textBoxToken.BorderColor = System.Drawing.Color.Gray;
             this.textBoxToken.ButtonFont = new System.Drawing.Font("Microsoft Sans Serif", 7.875F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
             this.textBoxToken.ButtonImage = null;
             this.textBoxToken.ButtonText = "";

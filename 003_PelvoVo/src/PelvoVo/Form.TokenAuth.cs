@@ -69,21 +69,19 @@ namespace PelvoVo
 
             SegoeMDL2Assets = FontExists("Segoe MDL2 Assets");
 
-            int pictureBoxLanLeft = pictureBoxLogo.Left;
-            int pictureBoxLanTop = pictureBoxLogo.Top;
             pictureBoxLogo.Image = Program.ResizeImage(pictureBoxLogo.Image, pictureBoxLogo.Height, pictureBoxLogo.Height);
             // Same layout as the password dialog: one field margin right of the logo and a quarter
             // of its height down.
-            labelInfo.Location = new System.Drawing.Point(pictureBoxLogo.Right + labelToken.Left, pictureBoxLanTop + pictureBoxLogo.Height / 4);
-            labelInfo.Size = new System.Drawing.Size(ClientSize.Width - labelInfo.Left - pictureBoxLanLeft, labelInfo.Height * 3);
+            labelInfo.Location = new System.Drawing.Point(pictureBoxLogo.Right + labelToken.Left, pictureBoxLogo.Top + pictureBoxLogo.Height / 4);
+            labelInfo.Size = new System.Drawing.Size(ClientSize.Width - labelInfo.Left - pictureBoxLogo.Left, labelInfo.Height * 3);
             labelInfo.AutoSize = false;
 
             this.Text = GenerateFormText();
             // Object name and PIN hint go on separate lines. Null or empty entries are dropped, so
             // a single value leaves no blank line.
-            var rawToks = new List<string>{ Program.AuthObjectName, Program.RsaPinHint };
-            rawToks.RemoveAll(s => string.IsNullOrEmpty(s));
-            labelInfo.Text = String.Join("\n", rawToks);
+            var infoLines = new List<string>{ Program.AuthObjectName, Program.RsaPinHint };
+            infoLines.RemoveAll(s => string.IsNullOrEmpty(s));
+            labelInfo.Text = String.Join("\n", infoLines);
             System.Drawing.Size preferredSize = System.Windows.Forms.TextRenderer.MeasureText(labelInfo.Text, labelInfo.Font, new System.Drawing.Size(labelInfo.Width, int.MaxValue), TextFormatFlags.NoPrefix | TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
             // The label grows only past its three-line box, and the token row moves down by the
             // same amount.
@@ -97,15 +95,15 @@ namespace PelvoVo
 
             textBoxToken.EditboxTextChanged += new Toolbox.ButtonTextBox.EventHandler(this.textBoxToken_TextChanged);
 
-            System.Windows.Forms.Panel aline = new System.Windows.Forms.Panel();
+            System.Windows.Forms.Panel separator = new System.Windows.Forms.Panel();
             // The separator sits above the Ok button by the logo's top margin. With designer
             // values that is 613 - 28 = 585.
-            aline.Top = buttonOk.Top - pictureBoxLanTop;
-            aline.Height = 1;
-            aline.Width = this.Width;
-            aline.BackColor = System.Drawing.Color.LightGray;
-            aline.Dock = DockStyle.None;
-            this.Controls.Add(aline);
+            separator.Top = buttonOk.Top - pictureBoxLogo.Top;
+            separator.Height = 1;
+            separator.Width = this.Width;
+            separator.BackColor = System.Drawing.Color.LightGray;
+            separator.Dock = DockStyle.None;
+            this.Controls.Add(separator);
 
             AcceptButton = buttonOk;
 
@@ -165,12 +163,10 @@ namespace PelvoVo
             }
             else
             {
-                string pToken = textBoxToken.Text;
                 // The encryption key bytes are the UTF-8 form of Program.Receiver.
-                byte[] tArray = Encoding.UTF8.GetBytes(Program.Receiver);
-                pToken = Program.EncryptString(pToken, tArray);
+                string token = Program.EncryptString(textBoxToken.Text, Encoding.UTF8.GetBytes(Program.Receiver));
 
-                byte[] bytes = Encoding.UTF8.GetBytes(pToken);
+                byte[] bytes = Encoding.UTF8.GetBytes(token);
                 // Copies exactly bytes.Length bytes. This code writes no length prefix and no
                 // terminating zero.
                 System.Runtime.InteropServices.Marshal.Copy(bytes, 0, filePointer, bytes.Length);

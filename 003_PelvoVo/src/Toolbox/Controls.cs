@@ -418,7 +418,7 @@ namespace Toolbox
         /// Unfocused border colour. The setter does not repaint, so the change shows on the next
         /// paint.
         /// </summary>
-        public Color BoarderColor
+        public Color BorderColor
         {
             get
             {
