@@ -26,7 +26,7 @@ namespace PelvoVo
         /// <summary>
         /// Win32 access flag requesting a writable view of the mapping.
         /// </summary>
-        const uint FILE_MAP_WRITE = 0x0002;
+        internal const uint FILE_MAP_WRITE = 0x0002;
 
         public static string Description = "";
         public static string AuthObjectName = "";

@@ -57,7 +57,7 @@ namespace Security.Tests
             try
             {
                 Program.Receiver = receiver;
-                Program.ReceiverHandle = PelvoVo.Win.Api.OpenFileMapping(0x0002, false, receiver);
+                Program.ReceiverHandle = PelvoVo.Win.Api.OpenFileMapping(Program.FILE_MAP_WRITE, false, receiver);
                 Assert.Equal(Program.TORNETOR_AUTH_SUCCEED, Program.WriteResult("n3w pässword"));
 
                 byte[] data = Convert.FromBase64String(Encoding.UTF8.GetString(File.ReadAllBytes(path)).TrimEnd('\0'));
